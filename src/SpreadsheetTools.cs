@@ -9,7 +9,6 @@ using System.Windows.Forms;
 using System.Xml;
 using Bytescout.Spreadsheet;
 using Bytescout.SpreadsheetTools;
-using IWshRuntimeLibrary;
 
 namespace Dialogs
 {
@@ -507,8 +506,8 @@ namespace Dialogs
 							string text = attribute;
 							if (text != null && text == "output_options")
 							{
-								this.ReadSetting<string>(element, "OutputDirectory", AppState.ij);
-								this.ReadSetting<OutputFormat>(element, "OutputFormat", AppState.ij);
+								this.ReadSetting<string>(element, "OutputDirectory", "OutputDirectory", AppState.ij);
+								this.ReadSetting<OutputFormat>(element, "OutputFormat", "OuputFormat", AppState.ij);
 							}
 						}
 					}
@@ -531,15 +530,16 @@ namespace Dialogs
 		/// is dropped silently. settingName goes into the XPath inside single quotes, so it must
 		/// not contain an apostrophe.
 		/// </summary>
-		private void ReadSetting<T>(XmlNode element, string settingName, AppSettings settings)
+		private void ReadSetting<T>(XmlNode element, string settingName, string key, AppSettings settings)
 		{
 			XmlNode xmlNode = element.SelectSingleNode("setting[@name='" + settingName + "']");
 			if (xmlNode != null)
 			{
 				try
 				{
-					// Keys must match the names WriteSetting uses, e.g. "OutputDirectory".
-					settings.settingsTable[settingName] = ValueConverter.FromText<T>(xmlNode.InnerText);
+					// key is the name AppSettings keeps the value under, which for OutputFormat
+					// differs from the name WriteSetting uses.
+					settings.settingsTable[key] = ValueConverter.FromText<T>(xmlNode.InnerText);
 				}
 				catch
 				{

@@ -37,7 +37,7 @@ namespace Dialogs
 			// claim the bottom strip before the fill view takes the rest.
 			bottomPanel.SendToBack();
 
-			Rectangle r = H.ij.ViewerPlacement;
+			Rectangle r = AppState.ij.ViewerPlacement;
 			// An empty rectangle means no placement has been saved yet, so the form is centred
 			// instead of being given zero bounds.
 			if (r == Rectangle.Empty)
@@ -49,7 +49,7 @@ namespace Dialogs
 				Bounds = r;
 			}
 
-			if (H.ij.IsViewerMaximized)
+			if (AppState.ij.IsViewerMaximized)
 			{
 				WindowState = FormWindowState.Maximized;
 			}
@@ -141,12 +141,12 @@ namespace Dialogs
 
     private void Viewer_SizeChanged(object sender, EventArgs e)
 		{
-			H.ij.IsViewerMaximized = (WindowState == FormWindowState.Maximized);
+			AppState.ij.IsViewerMaximized = (WindowState == FormWindowState.Maximized);
 			// Bounds are stored only in the normal state, so a maximized or minimized size never
 			// overwrites the restorable placement.
 			if (WindowState == FormWindowState.Normal)
 			{
-				H.ij.ViewerPlacement = Bounds;
+				AppState.ij.ViewerPlacement = Bounds;
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace Dialogs
 		{
 			if (WindowState == FormWindowState.Normal)
 			{
-				H.ij.ViewerPlacement = Bounds;
+				AppState.ij.ViewerPlacement = Bounds;
 			}
 		}
 	}
