@@ -1,4 +1,5 @@
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Bytescout.SpreadsheetTools;
 using Dialogs;
@@ -108,26 +109,33 @@ public class FinishTests
 		string folder = Ui.Fresh();
 		string output = Path.Combine(folder, "out");
 		Directory.CreateDirectory(output);
+		string[] inputs = new string[6];
+		for (int i = 0; i < inputs.Length; i++)
+		{
+			inputs[i] = Samples.Write(folder, i + ".xlsx", "Sheet1");
+		}
 		MainForm main = new MainForm();
 		main.Show();
-		Ui.Find<InputFilesPage>(main, "InputFilesPage").AddFiles(new string[] {Samples.Write(folder, "a.xlsx", "Sheet1"), Samples.Write(folder, "b.xlsx", "Sheet1"), Samples.Write(folder, "c.xlsx", "Sheet1")});
+		Ui.Find<InputFilesPage>(main, "InputFilesPage").AddFiles(inputs);
 		Ui.Click(main, "btnNext");
 		Ui.Find<TextBox>(main, "tbFolder").Text = output;
-		ListBox log = Ui.Find<ListBox>(main, "lbLog");
-		Timer timer = new Timer();
-		timer.Interval = 1;
-		timer.Tick += delegate
+		// Cancel is pressed once the first file is being written.
+		Thread user = new Thread(delegate()
 		{
-			if (log.Items.Count > 0)
+			while (!File.Exists(Path.Combine(output, "0.xls")))
 			{
-				timer.Stop();
-				Ui.Click(main, "btnCancel");
+				Thread.Sleep(1);
 			}
-		};
-		timer.Start();
+			main.BeginInvoke((MethodInvoker) delegate
+			{
+				Ui.Click(main, "btnCancel");
+			});
+		});
+		user.Start();
 		Ui.Click(main, "btnNext");
+		user.Join();
 		Assert.Contains("Cancelled.", Log(main));
-		Assert.False(File.Exists(Path.Combine(output, "c.xls")));
+		Assert.False(File.Exists(Path.Combine(output, "5.xls")));
 		main.Dispose();
 	}
 
