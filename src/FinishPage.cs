@@ -50,24 +50,32 @@ namespace Dialogs
 				Application.DoEvents();
 				if (cancelled)
 				{
-					lbLog.Items.Add("Cancelled.");
+					Log("Cancelled.");
 					break;
 				}
 				try
 				{
 					Convert(files[i], AppState.ij.OutputFormat, AppState.il);
-					lbLog.Items.Add(Path.GetFileName(files[i]) + ": done");
+					Log(Path.GetFileName(files[i]) + ": done");
 					done++;
 				}
 				catch (Exception ex)
 				{
 					// A file that fails is logged and the rest go on.
-					lbLog.Items.Add(Path.GetFileName(files[i]) + ": " + ex.Message);
+					Log(Path.GetFileName(files[i]) + ": " + ex.Message);
 					failed++;
 				}
 				progressBar.Value = i + 1;
 			}
-			lbLog.Items.Add(string.Format("{0} converted, {1} failed.", done, failed));
+			Log(string.Format("{0} converted, {1} failed.", done, failed));
+		}
+
+		/// <summary>
+		/// Adds a line to the log and scrolls it into view.
+		/// </summary>
+		private void Log(string line)
+		{
+			lbLog.TopIndex = lbLog.Items.Add(line);
 		}
 
 		/// <summary>
