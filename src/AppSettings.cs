@@ -206,34 +206,35 @@ namespace Dialogs
 		/// </summary>
 		public void Save()
 		{
-			RegistryKey key = Registry.CurrentUser.CreateSubKey(registryPath);
-
-			foreach (DictionaryEntry entry in settingsTable)
+			using (RegistryKey key = Registry.CurrentUser.CreateSubKey(registryPath))
 			{
-				string text;
-				if (entry.Value == null)
+				foreach (DictionaryEntry entry in settingsTable)
 				{
-					// A null value is stored as an empty string; reading it back calls the
-					// converter on "" rather than returning the default.
-					text = "";
-				}
-				else
-				{
-					TypeConverter converter;
-					if (entry.Value is int[])
+					string text;
+					if (entry.Value == null)
 					{
-						converter = new IntArrayConverter();
+						// A null value is stored as an empty string; reading it back calls the
+						// converter on "" rather than returning the default.
+						text = "";
 					}
 					else
 					{
-						converter = TypeDescriptor.GetConverter(entry.Value);
-					}
+						TypeConverter converter;
+						if (entry.Value is int[])
+						{
+							converter = new IntArrayConverter();
+						}
+						else
+						{
+							converter = TypeDescriptor.GetConverter(entry.Value);
+						}
 
-					text = converter.ConvertToString(entry.Value);
+						text = converter.ConvertToString(entry.Value);
+					}
+					key.SetValue((string) entry.Key, text);
 				}
-				key.SetValue((string) entry.Key, text);
+				key.Flush();
 			}
-			key.Flush();
 		}
 	}
 

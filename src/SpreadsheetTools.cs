@@ -411,6 +411,11 @@ namespace Dialogs
 
 		private void MainForm_SizeChanged(object sender, System.EventArgs e)
 		{
+			// A minimized window keeps its last normal bounds and maximized state.
+			if (WindowState == FormWindowState.Minimized)
+			{
+				return;
+			}
 			AppState.ij.IsMaximized = (WindowState == FormWindowState.Maximized);
 			// Only normal-state bounds are recorded, so the saved placement never holds the
 			// maximized size.
@@ -422,7 +427,7 @@ namespace Dialogs
 
 		private void MainForm_LocationChanged(object sender, System.EventArgs e)
 		{
-			if (WindowState != FormWindowState.Maximized)
+			if (WindowState == FormWindowState.Normal)
 			{
 				AppState.ij.WindowPlacement = Bounds;
 			}

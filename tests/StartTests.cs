@@ -53,6 +53,13 @@ public class StartTests
 		Ui.Find<ComboBox>(main, "cmbFormat").SelectedIndex = (int) OutputFormat.TXT;
 		Ui.Answer(Ui.Press("Close"));
 		main.Close();
+		// A minimized window's bounds, as Windows reports them, are not kept.
+		using (MainForm minimized = new MainForm())
+		{
+			minimized.WindowState = FormWindowState.Minimized;
+			minimized.Bounds = new Rectangle(-32000, -32000, 160, 28);
+		}
+		AppState.ij.Save();
 		AppState.ij.settingsTable.Clear();
 		using (MainForm next = new MainForm())
 		{
