@@ -411,15 +411,10 @@ namespace Dialogs
 
 		private void MainForm_SizeChanged(object sender, System.EventArgs e)
 		{
-			// A minimized window keeps its last normal bounds and maximized state.
-			if (WindowState == FormWindowState.Minimized)
-			{
-				return;
-			}
 			AppState.ij.IsMaximized = (WindowState == FormWindowState.Maximized);
 			// Only normal-state bounds are recorded, so the saved placement never holds the
-			// maximized size.
-			if (WindowState != FormWindowState.Maximized)
+			// maximized or minimized size.
+			if (WindowState == FormWindowState.Normal)
 			{
 				AppState.ij.WindowPlacement = Bounds;
 			}
