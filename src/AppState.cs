@@ -25,7 +25,7 @@ namespace Bytescout.SpreadsheetTools
 	/// </summary>
 	public static class AppState
 	{
-		public static readonly AppSettings ij = new AppSettings();
+		public static readonly AppSettings Settings = new AppSettings();
 
 		/// <summary>
 		/// The input page fills it in list order; the finish page converts it.
@@ -35,24 +35,24 @@ namespace Bytescout.SpreadsheetTools
 		/// <summary>
 		/// The output folder; the user's documents folder while none is set.
 		/// </summary>
-		public static string il
+		public static string OutputFolder
 		{
 			get
 			{
-				if (ij.OutputDirectory == "")
+				if (Settings.OutputDirectory == "")
 				{
 					return Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 				}
-				return ij.OutputDirectory;
+				return Settings.OutputDirectory;
 			}
 		}
 
-		public static void ja()
+		public static void SaveSettings()
 		{
-			ij.Save();
+			Settings.Save();
 		}
 
-		public static void jb()
+		public static void ClearInputFiles()
 		{
 			InputFiles.Clear();
 		}

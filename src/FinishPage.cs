@@ -29,8 +29,8 @@ namespace Dialogs
 		public FinishPage()
 		{
 			InitializeComponent();
-			cbExplore.Checked = AppState.ij.ExploreOutputFolder;
-			rbStartAgain.Checked = AppState.ij.FinalAction == FinalActions.StartAgain;
+			cbExplore.Checked = AppState.Settings.ExploreOutputFolder;
+			rbStartAgain.Checked = AppState.Settings.FinalAction == FinalActions.StartAgain;
 			rbClose.Checked = !rbStartAgain.Checked;
 		}
 
@@ -38,7 +38,7 @@ namespace Dialogs
 		/// Converts every input file in list order. It runs on the UI thread and lets the window
 		/// process events between files, so that Cancel stops before the next one.
 		/// </summary>
-		public void hh()
+		public void ConvertFiles()
 		{
 			List<string> files = AppState.InputFiles;
 			progressBar.Maximum = files.Count;
@@ -55,7 +55,7 @@ namespace Dialogs
 				}
 				try
 				{
-					Convert(files[i], AppState.ij.OutputFormat, AppState.il);
+					Convert(files[i], AppState.Settings.OutputFormat, AppState.OutputFolder);
 					Log(Path.GetFileName(files[i]) + ": done");
 					done++;
 				}
@@ -81,7 +81,7 @@ namespace Dialogs
 		/// <summary>
 		/// Cancel: the run stops before the next file.
 		/// </summary>
-		public void hj()
+		public void Cancel()
 		{
 			cancelled = true;
 		}
@@ -89,7 +89,7 @@ namespace Dialogs
 		/// <summary>
 		/// Clears the log, the progress and the cancel state, for "start again".
 		/// </summary>
-		public void hk()
+		public void Reset()
 		{
 			lbLog.Items.Clear();
 			progressBar.Value = 0;
@@ -107,7 +107,7 @@ namespace Dialogs
 			}
 			else if (format == OutputFormat.PDF)
 			{
-				TextDocument document = new TextDocument(AppState.ij.PDFPageSize, AppState.ij.PDFPageOrientation);
+				TextDocument document = new TextDocument(AppState.Settings.PDFPageSize, AppState.Settings.PDFPageOrientation);
 				foreach (Worksheet worksheet in workbook.Worksheets)
 				{
 					document.NewPage();
@@ -124,7 +124,7 @@ namespace Dialogs
 			}
 			else
 			{
-				bool createSubfolder = format == OutputFormat.CSV ? AppState.ij.CSVCreateSubfolder : format == OutputFormat.TXT ? AppState.ij.TXTCreateSubfolder : AppState.ij.HTMLCreateSubfolder;
+				bool createSubfolder = format == OutputFormat.CSV ? AppState.Settings.CSVCreateSubfolder : format == OutputFormat.TXT ? AppState.Settings.TXTCreateSubfolder : AppState.Settings.HTMLCreateSubfolder;
 				// Each worksheet is a file of its own, in a sub-folder named after the input or
 				// named after the input and the worksheet.
 				string prefix = name + "_";
@@ -142,12 +142,12 @@ namespace Dialogs
 
 		private void cbExplore_CheckedChanged(object sender, System.EventArgs e)
 		{
-			AppState.ij.ExploreOutputFolder = cbExplore.Checked;
+			AppState.Settings.ExploreOutputFolder = cbExplore.Checked;
 		}
 
 		private void rbStartAgain_CheckedChanged(object sender, System.EventArgs e)
 		{
-			AppState.ij.FinalAction = rbStartAgain.Checked ? FinalActions.StartAgain : FinalActions.Explore;
+			AppState.Settings.FinalAction = rbStartAgain.Checked ? FinalActions.StartAgain : FinalActions.Explore;
 		}
 
 		protected override void Dispose(bool disposing)

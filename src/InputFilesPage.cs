@@ -15,7 +15,7 @@ namespace Dialogs
 		private BorderedPanel pnlTitle;
 		private System.Windows.Forms.Label lblTitle;
 		private System.Windows.Forms.Label lblDescription;
-		public EmptyHintListView gk;
+		public EmptyHintListView lvFiles;
 		private System.Windows.Forms.ColumnHeader colFile;
 		private System.Windows.Forms.ColumnHeader colSize;
 		private System.Windows.Forms.Button btnAddFiles;
@@ -29,9 +29,9 @@ namespace Dialogs
 		public InputFilesPage()
 		{
 			InitializeComponent();
-			colFile.Width = AppState.ij.Column1Width;
-			colSize.Width = AppState.ij.Column2Width;
-			gk.ColumnWidthChanged += new System.Windows.Forms.ColumnWidthChangedEventHandler(gk_ColumnWidthChanged);
+			colFile.Width = AppState.Settings.Column1Width;
+			colSize.Width = AppState.Settings.Column2Width;
+			lvFiles.ColumnWidthChanged += new System.Windows.Forms.ColumnWidthChangedEventHandler(lvFiles_ColumnWidthChanged);
 		}
 
 		/// <summary>
@@ -43,7 +43,7 @@ namespace Dialogs
 			{
 				AppState.InputFiles.Add(fileName);
 				long size = (new FileInfo(fileName).Length + 1023) / 1024;
-				gk.Items.Add(new ListViewItem(new string[] {fileName, size + " KB"}));
+				lvFiles.Items.Add(new ListViewItem(new string[] {fileName, size + " KB"}));
 			}
 		}
 
@@ -67,9 +67,9 @@ namespace Dialogs
 		/// <summary>
 		/// Empties the list, for "start again".
 		/// </summary>
-		public void gq()
+		public void ClearList()
 		{
-			gk.Items.Clear();
+			lvFiles.Items.Clear();
 		}
 
 		/// <summary>
@@ -78,7 +78,7 @@ namespace Dialogs
 		/// </summary>
 		private bool Confirm(string settingName, string message)
 		{
-			if (AppState.ij.GetSetting<bool>(settingName, false))
+			if (AppState.Settings.GetSetting<bool>(settingName, false))
 			{
 				return true;
 			}
@@ -88,29 +88,29 @@ namespace Dialogs
 				{
 					return false;
 				}
-				AppState.ij.SetSetting(settingName, confirmMessageBox.DoNotAskAgain);
+				AppState.Settings.SetSetting(settingName, confirmMessageBox.DoNotAskAgain);
 				return true;
 			}
 		}
 
 		private void btnAddFiles_Click(object sender, System.EventArgs e)
 		{
-			openFileDialog.InitialDirectory = AppState.ij.LastUsedFolder1;
+			openFileDialog.InitialDirectory = AppState.Settings.LastUsedFolder1;
 			if (openFileDialog.ShowDialog(this) == DialogResult.OK)
 			{
-				AppState.ij.LastUsedFolder1 = Path.GetDirectoryName(openFileDialog.FileName);
+				AppState.Settings.LastUsedFolder1 = Path.GetDirectoryName(openFileDialog.FileName);
 				AddFiles(openFileDialog.FileNames);
 			}
 		}
 
 		private void btnAddFolder_Click(object sender, System.EventArgs e)
 		{
-			folderBrowserDialog.SelectedPath = AppState.ij.LastUsedFolder2;
+			folderBrowserDialog.SelectedPath = AppState.Settings.LastUsedFolder2;
 			if (folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
 			{
 				return;
 			}
-			AppState.ij.LastUsedFolder2 = folderBrowserDialog.SelectedPath;
+			AppState.Settings.LastUsedFolder2 = folderBrowserDialog.SelectedPath;
 			using (FormatsDialog formatsDialog = new FormatsDialog())
 			{
 				// A cancelled dialog gives no extensions, so nothing is added.
@@ -121,44 +121,44 @@ namespace Dialogs
 
 		private void btnRemove_Click(object sender, System.EventArgs e)
 		{
-			if (gk.SelectedIndices.Count == 0 || !Confirm("DoNotAskRemove", "Remove the selected files from the list?"))
+			if (lvFiles.SelectedIndices.Count == 0 || !Confirm("DoNotAskRemove", "Remove the selected files from the list?"))
 			{
 				return;
 			}
-			int[] indices = new int[gk.SelectedIndices.Count];
-			gk.SelectedIndices.CopyTo(indices, 0);
+			int[] indices = new int[lvFiles.SelectedIndices.Count];
+			lvFiles.SelectedIndices.CopyTo(indices, 0);
 			Array.Sort(indices);
 			for (int i = indices.Length - 1; i >= 0; i--)
 			{
-				gk.Items.RemoveAt(indices[i]);
+				lvFiles.Items.RemoveAt(indices[i]);
 				AppState.InputFiles.RemoveAt(indices[i]);
 			}
 		}
 
 		private void btnClear_Click(object sender, System.EventArgs e)
 		{
-			if (gk.Items.Count != 0 && Confirm("DoNotAskClear", "Remove all files from the list?"))
+			if (lvFiles.Items.Count != 0 && Confirm("DoNotAskClear", "Remove all files from the list?"))
 			{
-				gq();
-				AppState.jb();
+				ClearList();
+				AppState.ClearInputFiles();
 			}
 		}
 
 		private void btnView_Click(object sender, System.EventArgs e)
 		{
-			if (gk.SelectedIndices.Count != 0)
+			if (lvFiles.SelectedIndices.Count != 0)
 			{
-				using (ViewerForm viewerForm = new ViewerForm(AppState.InputFiles[gk.SelectedIndices[0]]))
+				using (ViewerForm viewerForm = new ViewerForm(AppState.InputFiles[lvFiles.SelectedIndices[0]]))
 				{
 					viewerForm.ShowDialog(this);
 				}
 			}
 		}
 
-		private void gk_ColumnWidthChanged(object sender, System.Windows.Forms.ColumnWidthChangedEventArgs e)
+		private void lvFiles_ColumnWidthChanged(object sender, System.Windows.Forms.ColumnWidthChangedEventArgs e)
 		{
-			AppState.ij.Column1Width = colFile.Width;
-			AppState.ij.Column2Width = colSize.Width;
+			AppState.Settings.Column1Width = colFile.Width;
+			AppState.Settings.Column2Width = colSize.Width;
 		}
 
 		protected override void Dispose(bool disposing)
@@ -175,7 +175,7 @@ namespace Dialogs
 			pnlTitle = new BorderedPanel();
 			lblTitle = new System.Windows.Forms.Label();
 			lblDescription = new System.Windows.Forms.Label();
-			gk = new EmptyHintListView();
+			lvFiles = new EmptyHintListView();
 			colFile = new System.Windows.Forms.ColumnHeader();
 			colSize = new System.Windows.Forms.ColumnHeader();
 			btnAddFiles = new System.Windows.Forms.Button();
@@ -210,17 +210,17 @@ namespace Dialogs
 			lblDescription.Size = new System.Drawing.Size(330, 13);
 			lblDescription.TabIndex = 1;
 			lblDescription.Text = "Add the spreadsheets to convert (XLS, XLSX, ODS, CSV, TXT).";
-			gk.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
-			gk.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {colFile, colSize});
-			gk.FullRowSelect = true;
-			gk.HideSelection = false;
-			gk.Location = new System.Drawing.Point(12, 70);
-			gk.Name = "gk";
-			gk.Size = new System.Drawing.Size(594, 363);
-			gk.TabIndex = 1;
-			gk.UseCompatibleStateImageBehavior = false;
-			gk.View = System.Windows.Forms.View.Details;
-			gk.DoubleClick += new System.EventHandler(btnView_Click);
+			lvFiles.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+			lvFiles.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {colFile, colSize});
+			lvFiles.FullRowSelect = true;
+			lvFiles.HideSelection = false;
+			lvFiles.Location = new System.Drawing.Point(12, 70);
+			lvFiles.Name = "lvFiles";
+			lvFiles.Size = new System.Drawing.Size(594, 363);
+			lvFiles.TabIndex = 1;
+			lvFiles.UseCompatibleStateImageBehavior = false;
+			lvFiles.View = System.Windows.Forms.View.Details;
+			lvFiles.DoubleClick += new System.EventHandler(btnView_Click);
 			colFile.Text = "File";
 			colFile.Width = 360;
 			colSize.Text = "Size";
@@ -273,7 +273,7 @@ namespace Dialogs
 			folderBrowserDialog.ShowNewFolderButton = false;
 			AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			Controls.Add(gk);
+			Controls.Add(lvFiles);
 			Controls.Add(btnAddFiles);
 			Controls.Add(btnAddFolder);
 			Controls.Add(btnRemove);

@@ -25,35 +25,35 @@ namespace Dialogs
 		public OutputOptionsPage()
 		{
 			InitializeComponent();
-			ih();
+			ShowSettings();
 		}
 
 		/// <summary>
 		/// Shows the current settings, after they were changed behind the page.
 		/// </summary>
-		public void ih()
+		public void ShowSettings()
 		{
-			tbFolder.Text = AppState.il;
-			cmbFormat.SelectedIndex = (int) AppState.ij.OutputFormat;
+			tbFolder.Text = AppState.OutputFolder;
+			cmbFormat.SelectedIndex = (int) AppState.Settings.OutputFormat;
 		}
 
 		private void tbFolder_TextChanged(object sender, System.EventArgs e)
 		{
-			AppState.ij.OutputDirectory = tbFolder.Text;
+			AppState.Settings.OutputDirectory = tbFolder.Text;
 		}
 
 		private void cmbFormat_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			AppState.ij.OutputFormat = (OutputFormat) cmbFormat.SelectedIndex;
-			btnOptions.Enabled = AppState.ij.OutputFormat != OutputFormat.XLS && AppState.ij.OutputFormat != OutputFormat.XLSX;
+			AppState.Settings.OutputFormat = (OutputFormat) cmbFormat.SelectedIndex;
+			btnOptions.Enabled = AppState.Settings.OutputFormat != OutputFormat.XLS && AppState.Settings.OutputFormat != OutputFormat.XLSX;
 		}
 
 		private void btnBrowse_Click(object sender, System.EventArgs e)
 		{
-			folderBrowserDialog.SelectedPath = AppState.ij.LastUsedFolder3;
+			folderBrowserDialog.SelectedPath = AppState.Settings.LastUsedFolder3;
 			if (folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
 			{
-				AppState.ij.LastUsedFolder3 = folderBrowserDialog.SelectedPath;
+				AppState.Settings.LastUsedFolder3 = folderBrowserDialog.SelectedPath;
 				tbFolder.Text = folderBrowserDialog.SelectedPath;
 			}
 		}
@@ -63,7 +63,7 @@ namespace Dialogs
 		/// </summary>
 		private void btnOptions_Click(object sender, System.EventArgs e)
 		{
-			AppSettings settings = AppState.ij;
+			AppSettings settings = AppState.Settings;
 			if (settings.OutputFormat == OutputFormat.PDF)
 			{
 				using (PdfOptionsForm pdfOptionsForm = new PdfOptionsForm())

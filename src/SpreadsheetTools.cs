@@ -207,7 +207,7 @@ namespace Dialogs
 			lnkRegister.Text = "Register now and get unlock code!";
 			// Rectangle.Empty means no placement was saved yet; the designer's Manual start
 			// position is then swapped for centring.
-			Rectangle rectangle = AppState.ij.WindowPlacement;
+			Rectangle rectangle = AppState.Settings.WindowPlacement;
 			if (rectangle == Rectangle.Empty)
 			{
 				StartPosition = FormStartPosition.CenterScreen;
@@ -218,7 +218,7 @@ namespace Dialogs
 				// rectangle.
 				Bounds = rectangle;
 			}
-			if (AppState.ij.IsMaximized)
+			if (AppState.Settings.IsMaximized)
 			{
 				WindowState = FormWindowState.Maximized;
 			}
@@ -237,8 +237,8 @@ namespace Dialogs
 			pnlButtons.SendToBack();
 			SizeChanged += new System.EventHandler(MainForm_SizeChanged);
 			LocationChanged += new System.EventHandler(MainForm_LocationChanged);
-			// Next on the first page is re-checked on every idle pass and is enabled only while gk
-			// has items.
+			// Next on the first page is re-checked on every idle pass and is enabled only while the
+			// file list has items.
 			Application.Idle += new System.EventHandler(Application_Idle);
 		}
 
@@ -287,8 +287,8 @@ namespace Dialogs
 				btnNext.Text = "Finish";
 				btnNext.Enabled = false;
 				btnBack.Enabled = false;
-				AppState.ja();
-				finishPage.hh();
+				AppState.SaveSettings();
+				finishPage.ConvertFiles();
 				btnNext.Enabled = true;
 				btnCancel.Enabled = false;
 			}
@@ -299,18 +299,18 @@ namespace Dialogs
 		{
 			if (pages[currentPageIndex] == inputFilesPage)
 			{
-				btnNext.Enabled = (inputFilesPage.gk.Items.Count != 0);
+				btnNext.Enabled = (inputFilesPage.lvFiles.Items.Count != 0);
 			}
 		}
 
 		/// <summary>
-		/// On the finish page Cancel calls hj instead of closing the window.
+		/// On the finish page Cancel calls FinishPage.Cancel instead of closing the window.
 		/// </summary>
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{
 			if (pages[currentPageIndex] == finishPage)
 			{
-				finishPage.hj();
+				finishPage.Cancel();
 			}
 			else
 			{
@@ -324,11 +324,11 @@ namespace Dialogs
 			{
 				// A missing output folder is created only with the user's consent; answering No
 				// keeps the wizard on this page.
-				if (!Directory.Exists(AppState.il))
+				if (!Directory.Exists(AppState.OutputFolder))
 				{
-					if (MessageBox.Show("Folder \"" + AppState.il + "\" does not exist.\nCreate this folder automatically?", "Contoso Spreadsheet Tools", MessageBoxButtons.YesNo) == DialogResult.Yes)
+					if (MessageBox.Show("Folder \"" + AppState.OutputFolder + "\" does not exist.\nCreate this folder automatically?", "Contoso Spreadsheet Tools", MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
-						Directory.CreateDirectory(AppState.il);
+						Directory.CreateDirectory(AppState.OutputFolder);
 					}
 					else
 					{
@@ -338,12 +338,12 @@ namespace Dialogs
 			}
 			else if (pages[currentPageIndex] == finishPage)
 			{
-				bool exploreOutputFolder = AppState.ij.ExploreOutputFolder;
-				FinalActions finalAction = AppState.ij.FinalAction;
+				bool exploreOutputFolder = AppState.Settings.ExploreOutputFolder;
+				FinalActions finalAction = AppState.Settings.FinalAction;
 				if (exploreOutputFolder)
 				{
 					Process process = new Process();
-					process.StartInfo.FileName = AppState.il;
+					process.StartInfo.FileName = AppState.OutputFolder;
 					// Shell execute is needed to open a folder path with its default handler; a
 					// folder cannot be started as a program.
 					process.StartInfo.UseShellExecute = true;
@@ -360,9 +360,9 @@ namespace Dialogs
 				{
 					// Resets run before returning to the first page, so it shows the cleared
 					// state.
-					inputFilesPage.gq();
-					finishPage.hk();
-					AppState.jb();
+					inputFilesPage.ClearList();
+					finishPage.Reset();
+					AppState.ClearInputFiles();
 					currentPageIndex = 0;
 					ShowPage(pages[currentPageIndex]);
 					return;
@@ -393,7 +393,7 @@ namespace Dialogs
 		/// </summary>
 		private void MainForm_FormClosing(object sender, System.Windows.Forms.FormClosingEventArgs e)
 		{
-			AppState.ij.Save();
+			AppState.Settings.Save();
 			if (e.CloseReason != CloseReason.TaskManagerClosing && e.CloseReason != CloseReason.WindowsShutDown)
 			{
 				base.Hide();
@@ -411,12 +411,12 @@ namespace Dialogs
 
 		private void MainForm_SizeChanged(object sender, System.EventArgs e)
 		{
-			AppState.ij.IsMaximized = (WindowState == FormWindowState.Maximized);
+			AppState.Settings.IsMaximized = (WindowState == FormWindowState.Maximized);
 			// Only normal-state bounds are recorded, so the saved placement never holds the
 			// maximized or minimized size.
 			if (WindowState == FormWindowState.Normal)
 			{
-				AppState.ij.WindowPlacement = Bounds;
+				AppState.Settings.WindowPlacement = Bounds;
 			}
 		}
 
@@ -424,7 +424,7 @@ namespace Dialogs
 		{
 			if (WindowState == FormWindowState.Normal)
 			{
-				AppState.ij.WindowPlacement = Bounds;
+				AppState.Settings.WindowPlacement = Bounds;
 			}
 		}
 
@@ -478,13 +478,13 @@ namespace Dialogs
 		private void LoadProfile()
 		{
 			OpenFileDialog dialog = openProfileDialog;
-			dialog.InitialDirectory = AppState.ij.LastUsedFolder4;
+			dialog.InitialDirectory = AppState.Settings.LastUsedFolder4;
 			if (dialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
 			// The folder is remembered even if the file later fails to load.
-			AppState.ij.LastUsedFolder4 = Path.GetDirectoryName(dialog.FileName);
+			AppState.Settings.LastUsedFolder4 = Path.GetDirectoryName(dialog.FileName);
 			try
 			{
 				XmlDocument xmlDocument = new XmlDocument();
@@ -506,13 +506,13 @@ namespace Dialogs
 							string text = attribute;
 							if (text != null && text == "output_options")
 							{
-								this.ReadSetting<string>(element, "OutputDirectory", "OutputDirectory", AppState.ij);
-								this.ReadSetting<OutputFormat>(element, "OutputFormat", "OuputFormat", AppState.ij);
+								this.ReadSetting<string>(element, "OutputDirectory", "OutputDirectory", AppState.Settings);
+								this.ReadSetting<OutputFormat>(element, "OutputFormat", "OuputFormat", AppState.Settings);
 							}
 						}
 					}
 					// Runs whenever the root matched, even if no group or setting was found.
-					outputOptionsPage.ih();
+					outputOptionsPage.ShowSettings();
 				}
 				else
 				{
@@ -562,12 +562,12 @@ namespace Dialogs
 		private void SaveProfile()
 		{
 			SaveFileDialog dialog = saveProfileDialog;
-			dialog.InitialDirectory = AppState.ij.LastUsedFolder4;
+			dialog.InitialDirectory = AppState.Settings.LastUsedFolder4;
 			if (dialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
-			AppState.ij.LastUsedFolder4 = Path.GetDirectoryName(dialog.FileName);
+			AppState.Settings.LastUsedFolder4 = Path.GetDirectoryName(dialog.FileName);
 			try
 			{
 				XmlDocument xmlDocument = new XmlDocument();
@@ -576,8 +576,8 @@ namespace Dialogs
 				XmlElement xmlElement2 = xmlDocument.CreateElement("settings_group");
 				xmlElement2.SetAttribute("name", "output_options");
 				xmlElement.AppendChild(xmlElement2);
-				this.WriteSetting(xmlDocument, xmlElement2, "OutputDirectory", AppState.ij.OutputDirectory);
-				this.WriteSetting(xmlDocument, xmlElement2, "OutputFormat", AppState.ij.OutputFormat);
+				this.WriteSetting(xmlDocument, xmlElement2, "OutputDirectory", AppState.Settings.OutputDirectory);
+				this.WriteSetting(xmlDocument, xmlElement2, "OutputFormat", AppState.Settings.OutputFormat);
 				xmlDocument.Save(dialog.FileName);
 			}
 			catch (Exception ex)

@@ -8,12 +8,12 @@ namespace Dialogs
 	/// <summary>
 	/// Shows every worksheet of a spreadsheet file on a tab of its own, its cells in a grid.
 	/// </summary>
-	public class aa : UserControl
+	public class SpreadsheetView : UserControl
 	{
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.TabControl tabSheets;
 
-		public aa()
+		public SpreadsheetView()
 		{
 			InitializeComponent();
 		}
@@ -21,7 +21,7 @@ namespace Dialogs
 		/// <summary>
 		/// A file that cannot be loaded throws and leaves the view empty.
 		/// </summary>
-		public void de(string fileName)
+		public void LoadFile(string fileName)
 		{
 			tabSheets.TabPages.Clear();
 			Workbook workbook = Workbook.Load(fileName);
@@ -90,7 +90,7 @@ namespace Dialogs
 			AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 			Controls.Add(tabSheets);
-			Name = "aa";
+			Name = "SpreadsheetView";
 			Size = new System.Drawing.Size(620, 357);
 			ResumeLayout(false);
 		}

@@ -15,7 +15,7 @@ namespace Dialogs
 	{
 		private System.ComponentModel.IContainer components;
 		private string fileName;
-		private aa spreadsheetView;
+		private SpreadsheetView spreadsheetView;
 
 		private System.Windows.Forms.Panel bottomPanel;
 		private System.Windows.Forms.Button closeButton;
@@ -30,14 +30,14 @@ namespace Dialogs
 
 			// The view is added after InitializeComponent so that it fills the space left over by
 			// the docked bottom panel.
-			spreadsheetView = new aa();
+			spreadsheetView = new SpreadsheetView();
 			spreadsheetView.Dock = DockStyle.Fill;
 			Controls.Add(spreadsheetView);
 			// Docked controls are laid out in reverse z-order; sending the panel back lets it
 			// claim the bottom strip before the fill view takes the rest.
 			bottomPanel.SendToBack();
 
-			Rectangle r = AppState.ij.ViewerPlacement;
+			Rectangle r = AppState.Settings.ViewerPlacement;
 			// An empty rectangle means no placement has been saved yet, so the form is centred
 			// instead of being given zero bounds.
 			if (r == Rectangle.Empty)
@@ -49,7 +49,7 @@ namespace Dialogs
 				Bounds = r;
 			}
 
-			if (AppState.ij.IsViewerMaximized)
+			if (AppState.Settings.IsViewerMaximized)
 			{
 				WindowState = FormWindowState.Maximized;
 			}
@@ -66,7 +66,7 @@ namespace Dialogs
       System.Windows.Forms.Application.DoEvents();
 			try
 			{
-				spreadsheetView.de(fileName);
+				spreadsheetView.LoadFile(fileName);
 			}
 			catch (Exception ex)
 			{
@@ -141,12 +141,12 @@ namespace Dialogs
 
     private void Viewer_SizeChanged(object sender, EventArgs e)
 		{
-			AppState.ij.IsViewerMaximized = (WindowState == FormWindowState.Maximized);
+			AppState.Settings.IsViewerMaximized = (WindowState == FormWindowState.Maximized);
 			// Bounds are stored only in the normal state, so a maximized or minimized size never
 			// overwrites the restorable placement.
 			if (WindowState == FormWindowState.Normal)
 			{
-				AppState.ij.ViewerPlacement = Bounds;
+				AppState.Settings.ViewerPlacement = Bounds;
 			}
 		}
 
@@ -154,7 +154,7 @@ namespace Dialogs
 		{
 			if (WindowState == FormWindowState.Normal)
 			{
-				AppState.ij.ViewerPlacement = Bounds;
+				AppState.Settings.ViewerPlacement = Bounds;
 			}
 		}
 	}

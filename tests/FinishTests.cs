@@ -77,11 +77,11 @@ public class FinishTests
 	{
 		string folder = Ui.Fresh();
 		string input = Samples.Write(folder, "two.xlsx", "First", "Second");
-		AppState.ij.CSVCreateSubfolder = false;
+		AppState.Settings.CSVCreateSubfolder = false;
 		Start(folder, OutputFormat.CSV, input).Dispose();
 		Assert.True(File.Exists(Path.Combine(folder, "two_First.csv")));
 		Assert.True(File.Exists(Path.Combine(folder, "two_Second.csv")));
-		AppState.ij.HTMLCreateSubfolder = true;
+		AppState.Settings.HTMLCreateSubfolder = true;
 		Start(folder, OutputFormat.HTML, input).Dispose();
 		Assert.True(File.Exists(Path.Combine(folder, "two", "First.html")));
 		Assert.True(File.Exists(Path.Combine(folder, "two", "Second.html")));
@@ -169,7 +169,7 @@ public class FinishTests
 			Ui.Click(main, "btnNext");
 			InputFilesPage page = Ui.Find<InputFilesPage>(main, "InputFilesPage");
 			Assert.True(page.Visible);
-			Assert.Empty(page.gk.Items);
+			Assert.Empty(page.lvFiles.Items);
 			Assert.Empty(AppState.InputFiles);
 			Assert.Empty(Log(main));
 			Ui.Idle();
@@ -182,7 +182,7 @@ public class FinishTests
 	{
 		string folder = Ui.Fresh();
 		MainForm main = Start(folder, OutputFormat.CSV, Samples.Write(folder, "a.txt"));
-		Assert.True(AppState.ij.ExploreOutputFolder);
+		Assert.True(AppState.Settings.ExploreOutputFolder);
 		Ui.Answer(Ui.Press("OK"), Ui.Press("Close"));
 		Ui.Click(main, "btnNext");
 		Assert.True(main.IsDisposed);

@@ -17,8 +17,8 @@ public class InputFilesTests
 			InputFilesPage page = Ui.Find<InputFilesPage>(main, "InputFilesPage");
 			page.AddFiles(new string[] {Samples.Write(folder, "a.xlsx", "Sheet1"), Samples.Write(folder, "b.csv")});
 			Ui.Idle();
-			Assert.Equal(2, page.gk.Items.Count);
-			Assert.Equal(Path.Combine(folder, "b.csv"), page.gk.Items[1].Text);
+			Assert.Equal(2, page.lvFiles.Items.Count);
+			Assert.Equal(Path.Combine(folder, "b.csv"), page.lvFiles.Items[1].Text);
 			Assert.Equal(new string[] {Path.Combine(folder, "a.xlsx"), Path.Combine(folder, "b.csv")}, AppState.InputFiles);
 			Assert.True(Ui.Find<Button>(main, "btnNext").Enabled);
 		}
@@ -38,7 +38,7 @@ public class InputFilesTests
 			Assert.Equal(new string[] {Path.Combine(folder, "a.csv"), Path.Combine(folder, "b.CSV")}, AppState.InputFiles);
 			// A cancelled formats dialog gives no extensions.
 			page.AddFolder(folder, new FormatsDialog().Extensions);
-			Assert.Equal(2, page.gk.Items.Count);
+			Assert.Equal(2, page.lvFiles.Items.Count);
 		}
 	}
 
@@ -52,7 +52,7 @@ public class InputFilesTests
 			form.Controls.Add(page);
 			form.Show();
 			page.AddFiles(new string[] {Samples.Write(folder, "a.csv"), Samples.Write(folder, "b.csv"), Samples.Write(folder, "c.csv")});
-			page.gk.Items[1].Selected = true;
+			page.lvFiles.Items[1].Selected = true;
 			Ui.Answer(Ui.Press("No"));
 			Ui.Click(page, "btnRemove");
 			Assert.Equal(3, AppState.InputFiles.Count);
@@ -63,19 +63,19 @@ public class InputFilesTests
 			});
 			Ui.Click(page, "btnRemove");
 			Assert.Equal(new string[] {Path.Combine(folder, "a.csv"), Path.Combine(folder, "c.csv")}, AppState.InputFiles);
-			Assert.True(AppState.ij.DoNotAskRemove);
+			Assert.True(AppState.Settings.DoNotAskRemove);
 			// Not asked again.
-			page.gk.Items[0].Selected = true;
+			page.lvFiles.Items[0].Selected = true;
 			Ui.Click(page, "btnRemove");
-			Assert.Equal("c.csv", Path.GetFileName(page.gk.Items[0].Text));
+			Assert.Equal("c.csv", Path.GetFileName(page.lvFiles.Items[0].Text));
 			Ui.Answer(Ui.Press("No"));
 			Ui.Click(page, "btnClear");
-			Assert.Single(page.gk.Items);
+			Assert.Single(page.lvFiles.Items);
 			Ui.Answer(Ui.Press("Yes"));
 			Ui.Click(page, "btnClear");
-			Assert.Empty(page.gk.Items);
+			Assert.Empty(page.lvFiles.Items);
 			Assert.Empty(AppState.InputFiles);
-			Assert.False(AppState.ij.DoNotAskClear);
+			Assert.False(AppState.Settings.DoNotAskClear);
 		}
 	}
 

@@ -16,9 +16,9 @@ public class OutputOptionsTests
 			OutputOptionsPage page = new OutputOptionsPage();
 			form.Controls.Add(page);
 			form.Show();
-			Assert.Equal(AppState.il, Ui.Find<TextBox>(page, "tbFolder").Text);
+			Assert.Equal(AppState.OutputFolder, Ui.Find<TextBox>(page, "tbFolder").Text);
 			Ui.Find<TextBox>(page, "tbFolder").Text = folder;
-			Assert.Equal(folder, AppState.il);
+			Assert.Equal(folder, AppState.OutputFolder);
 			ComboBox format = Ui.Find<ComboBox>(page, "cmbFormat");
 			Assert.False(Ui.Find<Button>(page, "btnOptions").Enabled);
 			format.SelectedIndex = (int) OutputFormat.PDF;
@@ -29,8 +29,8 @@ public class OutputOptionsTests
 				Ui.Press("OK")(dialog);
 			});
 			Ui.Click(page, "btnOptions");
-			Assert.Equal(PageSize.Legal, AppState.ij.PDFPageSize);
-			Assert.Equal(PageOrientation.Landscape, AppState.ij.PDFPageOrientation);
+			Assert.Equal(PageSize.Legal, AppState.Settings.PDFPageSize);
+			Assert.Equal(PageOrientation.Landscape, AppState.Settings.PDFPageOrientation);
 			format.SelectedIndex = (int) OutputFormat.TXT;
 			string title = null;
 			Ui.Answer(delegate(Form dialog)
@@ -45,11 +45,11 @@ public class OutputOptionsTests
 			});
 			Ui.Click(page, "btnOptions");
 			Assert.Equal("TXT Options", title);
-			Assert.True(AppState.ij.TXTCreateSubfolder);
+			Assert.True(AppState.Settings.TXTCreateSubfolder);
 			Ui.Click(page, "btnOptions");
-			Assert.False(AppState.ij.TXTCreateSubfolder);
-			Assert.True(AppState.ij.CSVCreateSubfolder);
-			Assert.Equal(OutputFormat.TXT, AppState.ij.OutputFormat);
+			Assert.False(AppState.Settings.TXTCreateSubfolder);
+			Assert.True(AppState.Settings.CSVCreateSubfolder);
+			Assert.Equal(OutputFormat.TXT, AppState.Settings.OutputFormat);
 		}
 	}
 
@@ -72,8 +72,8 @@ public class OutputOptionsTests
 			Ui.Click(main, "btnBack");
 			Ui.Answer(Ui.Choose(profile, "Open"));
 			Ui.Click(main, "btnProfile");
-			Assert.Equal(folder, AppState.ij.OutputDirectory);
-			Assert.Equal(OutputFormat.HTML, AppState.ij.OutputFormat);
+			Assert.Equal(folder, AppState.Settings.OutputDirectory);
+			Assert.Equal(OutputFormat.HTML, AppState.Settings.OutputFormat);
 			Assert.Equal(folder, Ui.Find<TextBox>(main, "tbFolder").Text);
 			Assert.Equal((int) OutputFormat.HTML, Ui.Find<ComboBox>(main, "cmbFormat").SelectedIndex);
 			File.WriteAllText(profile, "<settings/>");

@@ -59,8 +59,8 @@ public class StartTests
 			minimized.WindowState = FormWindowState.Minimized;
 			minimized.Bounds = new Rectangle(-32000, -32000, 160, 28);
 		}
-		AppState.ij.Save();
-		AppState.ij.settingsTable.Clear();
+		AppState.Settings.Save();
+		AppState.Settings.settingsTable.Clear();
 		using (MainForm next = new MainForm())
 		{
 			Assert.Equal(new Rectangle(40, 50, 760, 540), next.Bounds);

@@ -21,7 +21,7 @@ public static class Ui
 	public static string Fresh()
 	{
 		Registry.CurrentUser.DeleteSubKeyTree("Software\\SampleVendor\\Spreadsheet Tools", false);
-		AppState.ij.settingsTable.Clear();
+		AppState.Settings.settingsTable.Clear();
 		AppState.InputFiles.Clear();
 		string folder = Path.Combine(Path.GetTempPath(), "sst-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(folder);
