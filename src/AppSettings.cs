@@ -33,25 +33,29 @@ namespace Dialogs
 			set { settingsTable["IsMaximized"] = value; }
 		}
 
-		public string LastUsedFolder1
+		/// <summary>
+		/// The last folders of the four file and folder dialogs keep their registry names,
+		/// LastUsedFolder1 to 4, so that values already saved are still read.
+		/// </summary>
+		public string LastInputFilesFolder
 		{
 			get { return GetSetting<string>("LastUsedFolder1", ""); }
 			set { settingsTable["LastUsedFolder1"] = value; }
 		}
 
-		public string LastUsedFolder2
+		public string LastInputFolder
 		{
 			get { return GetSetting<string>("LastUsedFolder2", ""); }
 			set { settingsTable["LastUsedFolder2"] = value; }
 		}
 
-		public string LastUsedFolder3
+		public string LastOutputFolder
 		{
 			get { return GetSetting<string>("LastUsedFolder3", ""); }
 			set { settingsTable["LastUsedFolder3"] = value; }
 		}
 
-		public string LastUsedFolder4
+		public string LastProfileFolder
 		{
 			get { return GetSetting<string>("LastUsedFolder4", ""); }
 			set { settingsTable["LastUsedFolder4"] = value; }

@@ -95,22 +95,22 @@ namespace Dialogs
 
 		private void btnAddFiles_Click(object sender, System.EventArgs e)
 		{
-			openFileDialog.InitialDirectory = AppState.Settings.LastUsedFolder1;
+			openFileDialog.InitialDirectory = AppState.Settings.LastInputFilesFolder;
 			if (openFileDialog.ShowDialog(this) == DialogResult.OK)
 			{
-				AppState.Settings.LastUsedFolder1 = Path.GetDirectoryName(openFileDialog.FileName);
+				AppState.Settings.LastInputFilesFolder = Path.GetDirectoryName(openFileDialog.FileName);
 				AddFiles(openFileDialog.FileNames);
 			}
 		}
 
 		private void btnAddFolder_Click(object sender, System.EventArgs e)
 		{
-			folderBrowserDialog.SelectedPath = AppState.Settings.LastUsedFolder2;
+			folderBrowserDialog.SelectedPath = AppState.Settings.LastInputFolder;
 			if (folderBrowserDialog.ShowDialog(this) != DialogResult.OK)
 			{
 				return;
 			}
-			AppState.Settings.LastUsedFolder2 = folderBrowserDialog.SelectedPath;
+			AppState.Settings.LastInputFolder = folderBrowserDialog.SelectedPath;
 			using (FormatsDialog formatsDialog = new FormatsDialog())
 			{
 				// A cancelled dialog gives no extensions, so nothing is added.

@@ -50,10 +50,10 @@ namespace Dialogs
 
 		private void btnBrowse_Click(object sender, System.EventArgs e)
 		{
-			folderBrowserDialog.SelectedPath = AppState.Settings.LastUsedFolder3;
+			folderBrowserDialog.SelectedPath = AppState.Settings.LastOutputFolder;
 			if (folderBrowserDialog.ShowDialog(this) == DialogResult.OK)
 			{
-				AppState.Settings.LastUsedFolder3 = folderBrowserDialog.SelectedPath;
+				AppState.Settings.LastOutputFolder = folderBrowserDialog.SelectedPath;
 				tbFolder.Text = folderBrowserDialog.SelectedPath;
 			}
 		}

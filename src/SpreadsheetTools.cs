@@ -478,13 +478,13 @@ namespace Dialogs
 		private void LoadProfile()
 		{
 			OpenFileDialog dialog = openProfileDialog;
-			dialog.InitialDirectory = AppState.Settings.LastUsedFolder4;
+			dialog.InitialDirectory = AppState.Settings.LastProfileFolder;
 			if (dialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
 			// The folder is remembered even if the file later fails to load.
-			AppState.Settings.LastUsedFolder4 = Path.GetDirectoryName(dialog.FileName);
+			AppState.Settings.LastProfileFolder = Path.GetDirectoryName(dialog.FileName);
 			try
 			{
 				XmlDocument xmlDocument = new XmlDocument();
@@ -562,12 +562,12 @@ namespace Dialogs
 		private void SaveProfile()
 		{
 			SaveFileDialog dialog = saveProfileDialog;
-			dialog.InitialDirectory = AppState.Settings.LastUsedFolder4;
+			dialog.InitialDirectory = AppState.Settings.LastProfileFolder;
 			if (dialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
-			AppState.Settings.LastUsedFolder4 = Path.GetDirectoryName(dialog.FileName);
+			AppState.Settings.LastProfileFolder = Path.GetDirectoryName(dialog.FileName);
 			try
 			{
 				XmlDocument xmlDocument = new XmlDocument();
