@@ -247,11 +247,11 @@ namespace Dialogs
 			inputFilesPage.Visible = (page is InputFilesPage);
 			outputOptionsPage.Visible = (page is OutputOptionsPage);
 			finishPage.Visible = (page is FinishPage);
-			int num = pages.IndexOf(page);
+			int pageIndex = pages.IndexOf(page);
 			// Back is disabled on the first page and Next on the last. The finish branch below
 			// overrides both.
-			btnBack.Enabled = (num > 0);
-			btnNext.Enabled = (num < pages.Count - 1);
+			btnBack.Enabled = (pageIndex > 0);
+			btnNext.Enabled = (pageIndex < pages.Count - 1);
 			btnCancel.Enabled = true;
 			if (page is InputFilesPage)
 			{
@@ -338,9 +338,7 @@ namespace Dialogs
 			}
 			else if (pages[currentPageIndex] == finishPage)
 			{
-				bool exploreOutputFolder = AppState.Settings.ExploreOutputFolder;
-				FinalActions finalAction = AppState.Settings.FinalAction;
-				if (exploreOutputFolder)
+				if (AppState.Settings.ExploreOutputFolder)
 				{
 					Process process = new Process();
 					process.StartInfo.FileName = AppState.OutputFolder;
@@ -356,7 +354,7 @@ namespace Dialogs
 						MessageBox.Show(ex.Message, "Contoso Spreadsheet Tools");
 					}
 				}
-				if (finalAction == FinalActions.StartAgain)
+				if (AppState.Settings.FinalAction == FinalActions.StartAgain)
 				{
 					// Resets run before returning to the first page, so it shows the cleared
 					// state.
@@ -477,34 +475,31 @@ namespace Dialogs
 
 		private void LoadProfile()
 		{
-			OpenFileDialog dialog = openProfileDialog;
-			dialog.InitialDirectory = AppState.Settings.LastProfileFolder;
-			if (dialog.ShowDialog() != DialogResult.OK)
+			openProfileDialog.InitialDirectory = AppState.Settings.LastProfileFolder;
+			if (openProfileDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
 			// The folder is remembered even if the file later fails to load.
-			AppState.Settings.LastProfileFolder = Path.GetDirectoryName(dialog.FileName);
+			AppState.Settings.LastProfileFolder = Path.GetDirectoryName(openProfileDialog.FileName);
 			try
 			{
 				XmlDocument xmlDocument = new XmlDocument();
 				// With no resolver, loading does not fetch external resources the profile refers
 				// to.
 				xmlDocument.XmlResolver = null;
-				xmlDocument.Load(dialog.FileName);
+				xmlDocument.Load(openProfileDialog.FileName);
 				XmlElement documentElement = xmlDocument.DocumentElement;
 				// The root name must match exactly what SaveProfile writes. Only groups named
 				// "output_options" are read; any other group is ignored.
 				if (documentElement != null && documentElement.Name == "Bytescout_Spreadsheet_Tools_Profile")
 				{
-					XmlNodeList xmlNodeList = documentElement.SelectNodes("settings_group");
-					if (xmlNodeList != null)
+					XmlNodeList groups = documentElement.SelectNodes("settings_group");
+					if (groups != null)
 					{
-						foreach (XmlElement element in xmlNodeList)
+						foreach (XmlElement element in groups)
 						{
-							string attribute = element.GetAttribute("name");
-							string text = attribute;
-							if (text != null && text == "output_options")
+							if (element.GetAttribute("name") == "output_options")
 							{
 								this.ReadSetting<string>(element, "OutputDirectory", "OutputDirectory", AppState.Settings);
 								this.ReadSetting<OutputFormat>(element, "OutputFormat", "OuputFormat", AppState.Settings);
@@ -532,14 +527,14 @@ namespace Dialogs
 		/// </summary>
 		private void ReadSetting<T>(XmlNode element, string settingName, string key, AppSettings settings)
 		{
-			XmlNode xmlNode = element.SelectSingleNode("setting[@name='" + settingName + "']");
-			if (xmlNode != null)
+			XmlNode setting = element.SelectSingleNode("setting[@name='" + settingName + "']");
+			if (setting != null)
 			{
 				try
 				{
 					// key is the name AppSettings keeps the value under, which for OutputFormat
 					// differs from the name WriteSetting uses.
-					settings.settingsTable[key] = ValueConverter.FromText<T>(xmlNode.InnerText);
+					settings.settingsTable[key] = ValueConverter.FromText<T>(setting.InnerText);
 				}
 				catch
 				{
@@ -549,10 +544,10 @@ namespace Dialogs
 
 		private void WriteSetting(XmlDocument doc, XmlNode node, string settingName, object value)
 		{
-			XmlElement xmlElement = doc.CreateElement("setting");
-			xmlElement.SetAttribute("name", settingName);
-			xmlElement.InnerText = ValueConverter.ToText(value);
-			node.AppendChild(xmlElement);
+			XmlElement setting = doc.CreateElement("setting");
+			setting.SetAttribute("name", settingName);
+			setting.InnerText = ValueConverter.ToText(value);
+			node.AppendChild(setting);
 		}
 
 		/// <summary>
@@ -561,24 +556,23 @@ namespace Dialogs
 		/// </summary>
 		private void SaveProfile()
 		{
-			SaveFileDialog dialog = saveProfileDialog;
-			dialog.InitialDirectory = AppState.Settings.LastProfileFolder;
-			if (dialog.ShowDialog() != DialogResult.OK)
+			saveProfileDialog.InitialDirectory = AppState.Settings.LastProfileFolder;
+			if (saveProfileDialog.ShowDialog() != DialogResult.OK)
 			{
 				return;
 			}
-			AppState.Settings.LastProfileFolder = Path.GetDirectoryName(dialog.FileName);
+			AppState.Settings.LastProfileFolder = Path.GetDirectoryName(saveProfileDialog.FileName);
 			try
 			{
 				XmlDocument xmlDocument = new XmlDocument();
-				XmlElement xmlElement = xmlDocument.CreateElement("Bytescout_Spreadsheet_Tools_Profile");
-				xmlDocument.AppendChild(xmlElement);
-				XmlElement xmlElement2 = xmlDocument.CreateElement("settings_group");
-				xmlElement2.SetAttribute("name", "output_options");
-				xmlElement.AppendChild(xmlElement2);
-				this.WriteSetting(xmlDocument, xmlElement2, "OutputDirectory", AppState.Settings.OutputDirectory);
-				this.WriteSetting(xmlDocument, xmlElement2, "OutputFormat", AppState.Settings.OutputFormat);
-				xmlDocument.Save(dialog.FileName);
+				XmlElement root = xmlDocument.CreateElement("Bytescout_Spreadsheet_Tools_Profile");
+				xmlDocument.AppendChild(root);
+				XmlElement group = xmlDocument.CreateElement("settings_group");
+				group.SetAttribute("name", "output_options");
+				root.AppendChild(group);
+				this.WriteSetting(xmlDocument, group, "OutputDirectory", AppState.Settings.OutputDirectory);
+				this.WriteSetting(xmlDocument, group, "OutputFormat", AppState.Settings.OutputFormat);
+				xmlDocument.Save(saveProfileDialog.FileName);
 			}
 			catch (Exception ex)
 			{
