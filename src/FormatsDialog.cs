@@ -55,7 +55,7 @@ namespace Dialogs
       // 
       //btnOk
       // 
-      okButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+      okButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
       okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
       okButton.Location = new System.Drawing.Point(193, 181);
       okButton.Name = "btnOk";
@@ -67,7 +67,7 @@ namespace Dialogs
       // 
       //btnCancel
       // 
-      cancelButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+      cancelButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
       cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
       cancelButton.Location = new System.Drawing.Point(274, 181);
       cancelButton.Name = "btnCancel";

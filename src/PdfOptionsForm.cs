@@ -48,7 +48,7 @@ namespace Dialogs
       // 
       //btnOk
       // 
-      okButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+      okButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
       okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
       okButton.Location = new System.Drawing.Point(126, 106);
       okButton.Name = "btnOk";
@@ -60,7 +60,7 @@ namespace Dialogs
       // 
       //btnCancel
       // 
-      cancelButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+      cancelButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
       cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
       cancelButton.Location = new System.Drawing.Point(207, 106);
       cancelButton.Name = "btnCancel";
@@ -71,8 +71,8 @@ namespace Dialogs
       // 
       //cmbSize
       // 
-      pageSizeComboBox.Anchor = (System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-        | System.Windows.Forms.AnchorStyles.Right));
+      pageSizeComboBox.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
+        | System.Windows.Forms.AnchorStyles.Right;
       pageSizeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
       pageSizeComboBox.FormattingEnabled = true;
       pageSizeComboBox.Items.AddRange(new object[] {
@@ -120,8 +120,8 @@ namespace Dialogs
       // 
       //cmbOrientation
       // 
-      orientationComboBox.Anchor = (System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
-        | System.Windows.Forms.AnchorStyles.Right));
+      orientationComboBox.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left
+        | System.Windows.Forms.AnchorStyles.Right;
       orientationComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
       orientationComboBox.FormattingEnabled = true;
       orientationComboBox.Items.AddRange(new object[] {

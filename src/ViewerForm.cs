@@ -110,7 +110,7 @@ namespace Dialogs
       //
       //btnCancel
       //
-      closeButton.Anchor = (System.Windows.Forms.AnchorStyles)(System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right);
+      closeButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
       closeButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
       closeButton.Location = new System.Drawing.Point(533, 10);
       closeButton.Name = "btnCancel";
